@@ -36,7 +36,6 @@ namespace UnityEngine
         public GameObject gameObject { get; private set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         internal void AttachTo(GameObject owner)
         {

@@ -77,6 +77,7 @@ public class House
         Cue<BasicAudioTrigger>(zone);
 
         plate.AddComponent<Rigidbody>();
+        plate.transform.rotation = Quaternion.Euler(90, 0, 0); // lies flat
         Engine.Objects.Remove(plate); // a prefab is an asset, not part of the scene
         var placements = new[] { Place("Plate Place", 40, 1.5f, 3).transform, Place("Plate Place", 41, 1.5f, 3).transform };
         Cue<FinalDemoDoor>(finalDoor).Set("platePlacements", placements).Set("platePrefab", plate);

@@ -41,8 +41,6 @@ namespace UnityEngine
         {
             gameObject = owner;
             name = owner.name;
-            if (this is MonoBehaviour script)
-                script.started = false;
         }
     }
 

@@ -10,7 +10,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex;
     }
 
-    // As in Unity, a scene loads in the next frame: Engine.Frame runs the current scene once more, then swaps it.
+    // As in Unity, a scene loads in the next frame: Engine.Frame ends the frame it was asked in, then swaps it.
     public static class SceneManager
     {
         internal static int active;

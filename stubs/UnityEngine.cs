@@ -345,10 +345,9 @@ namespace UnityEngine
         }
 
         // One frame: Start once on each script before its first Update, then Update on all, then LateUpdate on
-        // all; inactive objects get no calls. A scene asked for in an earlier frame loads once this one is over.
+        // all; inactive objects get no calls. A scene asked for loads once the frame is over, before the next.
         public static void Frame(float seconds = 1f / 60)
         {
-            bool loading = SceneManager.pending != null;
             Input.NextFrame();
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -364,7 +363,7 @@ namespace UnityEngine
             foreach (var method in new[] { "Update", "LateUpdate" })
                 foreach (var script in scripts.Where(s => s.started && s.gameObject.activeSelf))
                     Call(script, method);
-            if (loading)
+            if (SceneManager.pending != null)
             {
                 Objects.Clear();
                 SceneManager.active = SceneManager.pending.Value;

@@ -34,14 +34,17 @@ public class FinalAudioQue : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Once the cue has played and stopped, marks it finished (which frees the cursor) and
-        // loads the next scene in build order.
+        // Once the cue has played and stopped, marks it finished (which frees the cursor in the
+        // camera's next Update) and loads the next scene in build order a frame later.
         if(triggerClip.isPlaying == false)
         {
             if(audioPlayed == true)
             {
+                if(audioFinished == true)
+                {
+                    SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
+                }
                 audioFinished = true;
-                SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
             }           
         }
     }

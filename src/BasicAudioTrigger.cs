@@ -6,25 +6,25 @@ public class BasicAudioTrigger : MonoBehaviour
     private GameObject controller;
 
     private AudioSource triggerClip;
-    private AudioDetector auidoDetect;
+    private AudioDetector audioDetect;
     
     private void Start()
     {
         triggerClip = GetComponent<AudioSource>();
-        auidoDetect = controller.GetComponent<AudioDetector>();
+        audioDetect = controller.GetComponent<AudioDetector>();
     }
     /// <summary>
     /// Called by DetectKeyPickUp when its key is picked up.
     /// </summary>
     public void OnKeyPickUp()
     {
-        auidoDetect.PlayAudio(triggerClip, true);
+        audioDetect.PlayAudio(triggerClip, true);
     }
     /// <summary>
     /// Any entering collider plays the clip, and every entry plays it again.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        auidoDetect.PlayAudio(triggerClip, true);
+        audioDetect.PlayAudio(triggerClip, true);
     }
 }

@@ -12,13 +12,13 @@ public class DoorAudio : MonoBehaviour
     bool onPickUp;    
    
     private AudioSource triggerClip;
-    private AudioDetector auidoDetect;
+    private AudioDetector audioDetect;
     private PlaceObjects placeObjs;
     private OpenDoors openDoors;
     private void Start()
     {
         triggerClip = GetComponent<AudioSource>();
-        auidoDetect = controller.GetComponent<AudioDetector>();
+        audioDetect = controller.GetComponent<AudioDetector>();
         placeObjs = doorLock.GetComponent<PlaceObjects>();
         openDoors = doorLock.GetComponent<OpenDoors>();
     }
@@ -31,7 +31,7 @@ public class DoorAudio : MonoBehaviour
         {
             if(onPickUp == false)
             {
-                auidoDetect.PlayAudio(triggerClip, true);
+                audioDetect.PlayAudio(triggerClip, true);
                 onPickUp = true;
             }
         }

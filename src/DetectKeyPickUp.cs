@@ -12,7 +12,7 @@ public class DetectKeyPickUp : MonoBehaviour
     private void Start()
     {
         pickUpObj = controller.GetComponent<PickUpObjects>();
-        basicAudioTrig = GetComponent<BasicAudioTrigger>(); ;
+        basicAudioTrig = GetComponent<BasicAudioTrigger>();
     }
 
     // Update is called once per frame

@@ -9,7 +9,7 @@ public class DoorAudio : MonoBehaviour
     /// <summary>
     /// Starts false, so the first unlock plays the cue.
     /// </summary>
-    bool onPickUp;    
+    bool cuePlayed;    
    
     private AudioSource triggerClip;
     private AudioDetector audioDetect;
@@ -29,16 +29,16 @@ public class DoorAudio : MonoBehaviour
         // reports isUnlocked false again.
         if(placeObjs.isUnlocked == true)
         {
-            if(onPickUp == false)
+            if(cuePlayed == false)
             {
                 audioDetect.PlayAudio(triggerClip, true);
-                onPickUp = true;
+                cuePlayed = true;
             }
         }
 
         if (placeObjs.isUnlocked == false)
         {
-            onPickUp = false;
+            cuePlayed = false;
         }
     }
 }

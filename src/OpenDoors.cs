@@ -7,10 +7,10 @@ public class OpenDoors : MonoBehaviour
     private List<GameObject> doorsToDestroy;
 
     private PlaceObjects placeObjs;
-    bool onPickUp = true;
-    public bool OnPickUp
+    bool readyToOpen = true;
+    public bool ReadyToOpen
     {
-        get { return onPickUp; }
+        get { return readyToOpen; }
     }
 
     private void Start()
@@ -24,19 +24,19 @@ public class OpenDoors : MonoBehaviour
         // this rearms if the lock reports locked again.
         if (placeObjs.isUnlocked == true)
         {
-            if (onPickUp == true)
+            if (readyToOpen == true)
             {
                 foreach (GameObject obj in doorsToDestroy)
                 {
                     obj.SetActive(false);
                 }
-                onPickUp = false;
+                readyToOpen = false;
             }
         }
 
         if(placeObjs.isUnlocked == false)
         {
-            onPickUp = true;
+            readyToOpen = true;
         }
     }
 }
